@@ -1,0 +1,16 @@
+using RenderHeads.Media.AVProVideo;
+using UnityEngine;
+
+namespace Calnoro.VME.Media
+{
+    public class Poster : MonoBehaviour
+    {
+        void Start()
+        {
+        }
+
+        void Update()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Calnoro.VME.Events;
+using UnityEngine;
+
+namespace Calnoro.VME.Player
+{
+    [DefaultExecutionOrder(-2)]
+    public class PovInputController : InputController
+    {
+        [SerializeField] GameEvent onZoomInEvent;
+        [SerializeField] GameEvent onZoomOutEvent;
+    }
+}
