@@ -54,12 +54,14 @@ namespace UnityEngine
 
         static void Load()
         {
-            foreach (var component in Components())
+            var components = Components();
+            foreach (var component in components)
             {
                 component.Send("OnDisable");
                 component.Send("OnDestroy");
-                component._destroyed = component.gameObject._destroyed = true;
             }
+
+            components.ForEach(c => c._destroyed = c.gameObject._destroyed = true);
 
             Objects.Clear();
             Coroutines.Clear();
