@@ -37,6 +37,7 @@ public static class Program
         var events = new[] { "ZoomIn", "ZoomOut", "ZoomPrevious", "ZoomNext" }.ToDictionary(n => n, n => new GameEvent { name = n });
         var previousAvailable = new BoolVariable();
         var nextAvailable = new BoolVariable();
+        var intro = new VmeScene { SceneFilename = "Intro" };
         var museum = new VmeScene { SceneFilename = "Museum", StartPosition = new Vector3(0, 1.7f, 4), StartRotation = Quaternion.Euler(0, 180, 0) };
         var currentScene = new SceneVariable { Value = museum };
 
@@ -61,12 +62,12 @@ public static class Program
             .Set("onZoomPreviousEvent", events["ZoomPrevious"]).Set("onZoomNextEvent", events["ZoomNext"]).Set("followTargetPrefab", followTarget);
         zoomVirtualCamera.m_OnCameraLive.AddListener(zoomController.OnCameraActivated);
 
-        Engine.Scenes["Intro"] = () => Intro(museum);
-        Engine.Scenes["Museum"] = () =>
+        Engine.Scenes[intro.SceneFilename] = () => Intro(museum);
+        Engine.Scenes[museum.SceneFilename] = () =>
         {
             var mainCamera = MainCamera();
             mainCamera.transform.position = new Vector3(0, 1.7f, 10);
-            var eventSystem = new GameObject("EventSystem").AddComponent<EventSystem>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
             var zoomButtons = new GameObject("ZoomButtons").AddComponent<GraphicRaycaster>();
             zoomButtons.max = new Vector2(Screen.width, 80);
 
@@ -110,28 +111,21 @@ public static class Program
             listener.Response.AddListener(() => Debug.Log("ZoomIn listener: answered"));
         };
 
-        SceneManager.LoadScene("Intro");
+        SceneManager.LoadScene(intro.SceneFilename);
         Frames(FrameTime);
         Status();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             try
             {
-                if (!Command(words, events, previousAvailable, nextAvailable))
-                {
-                    Console.WriteLine(Usage);
-                    continue;
-                }
+                Command(line.Split(' ', StringSplitOptions.RemoveEmptyEntries), events, previousAvailable, nextAvailable);
+                Status();
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {
                 Console.WriteLine(Usage);
-                continue;
             }
-
-            Status();
         }
     }
 
@@ -175,7 +169,7 @@ public static class Program
             .Set("previousZoomAvailable", previousAvailable).Set("nextZoomAvailable", nextAvailable);
     }
 
-    static bool Command(string[] words, System.Collections.Generic.Dictionary<string, GameEvent> events, BoolVariable previousAvailable, BoolVariable nextAvailable)
+    static void Command(string[] words, System.Collections.Generic.Dictionary<string, GameEvent> events, BoolVariable previousAvailable, BoolVariable nextAvailable)
     {
         float Number(int index) => float.Parse(words[index], CultureInfo.InvariantCulture);
         var middle = new Vector2(Screen.width / 2f, Screen.height / 2f);
@@ -224,11 +218,10 @@ public static class Program
                 Engine.DrawGizmos();
                 break;
             default:
-                return false;
+                throw new FormatException();
         }
 
         Frames(FrameTime);
-        return true;
     }
 
     static void Send(string action, object value, InputActionPhase phase) => InputAction.Send(action, value, phase);
