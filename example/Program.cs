@@ -71,16 +71,6 @@ public static class Program
             var zoomButtons = new GameObject("ZoomButtons").AddComponent<GraphicRaycaster>();
             zoomButtons.max = new Vector2(Screen.width, 80);
 
-            var player = Box("Player", new Vector3(0, 1.7f, 10), new Vector3(0.5f, 1.7f, 0.5f));
-            player.GetComponent<BoxCollider>().center = new Vector3(0, -0.85f, 0);
-            player.AddComponent<Player>();
-            var agent = player.AddComponent<NavMeshAgent>();
-            var playerController = player.AddComponent<PlayerController>().Set("virtualCameraPrefabs", new[] { povCamera, zoomCamera })
-                .Set("currentScene", currentScene).Set("navMeshAgent", agent);
-            var brain = mainCamera.AddComponent<CinemachineBrain>();
-            brain.m_CameraActivatedEvent.AddListener((next, previous) => Debug.Log("Brain: " + next.VirtualCameraGameObject.name + " live"));
-            brain.m_CameraActivatedEvent.AddListener(playerController.OnCameraActivated);
-
             Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(20, 1, 20));
             var screen = Exhibit("Screen", 2, previousAvailable, nextAvailable);
             var painting = Exhibit("Painting", -2, previousAvailable, nextAvailable);
@@ -109,6 +99,16 @@ public static class Program
             var listener = new GameObject("ZoomInListener").AddComponent<GameEventListener>();
             listener.Event = events["ZoomIn"];
             listener.Response.AddListener(() => Debug.Log("ZoomIn listener: answered"));
+
+            var player = Box("Player", new Vector3(0, 1.7f, 10), new Vector3(0.5f, 1.7f, 0.5f));
+            player.GetComponent<BoxCollider>().center = new Vector3(0, -0.85f, 0);
+            player.AddComponent<Player>();
+            var agent = player.AddComponent<NavMeshAgent>();
+            var playerController = player.AddComponent<PlayerController>().Set("virtualCameraPrefabs", new[] { povCamera, zoomCamera })
+                .Set("currentScene", currentScene).Set("navMeshAgent", agent);
+            var brain = mainCamera.AddComponent<CinemachineBrain>();
+            brain.m_CameraActivatedEvent.AddListener((next, previous) => Debug.Log("Brain: " + next.VirtualCameraGameObject.name + " live"));
+            brain.m_CameraActivatedEvent.AddListener(playerController.OnCameraActivated);
         };
 
         SceneManager.LoadScene(intro.SceneFilename);
