@@ -10,7 +10,7 @@ namespace UnityEngine.AI
     // at a fixed speed and keeps its height.
     public class NavMeshAgent : MonoBehaviour
     {
-        public float speed = 3.5f;
+        const float Speed = 3.5f;
         public bool isStopped;
         Vector3? _destination;
 
@@ -37,14 +37,14 @@ namespace UnityEngine.AI
 
             var way = _destination.Value - transform.position;
             way.y = 0;
-            if (way.magnitude <= speed * Time.deltaTime)
+            if (way.magnitude <= Speed * Time.deltaTime)
             {
                 transform.position += way;
                 _destination = null;
                 return;
             }
 
-            velocity = way.normalized * speed;
+            velocity = way.normalized * Speed;
             transform.position += velocity * Time.deltaTime;
         }
     }
