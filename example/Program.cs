@@ -253,15 +253,17 @@ public static class Program
     // The serializer's part: sets a serialized field, and wires a UnityEvent to a log line and a call.
     static T Set<T>(this T target, string field, object value)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        Field(target, field).SetValue(target, value);
         return target;
     }
 
     static void On(object target, string field, string log, Action call = null)
     {
-        var unityEvent = (UnityEvent)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+        var unityEvent = (UnityEvent)Field(target, field).GetValue(target);
         unityEvent.AddListener(() => Debug.Log(log));
         if (call != null)
             unityEvent.AddListener(call);
     }
+
+    static FieldInfo Field(object target, string name) => target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 }
