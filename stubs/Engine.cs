@@ -50,7 +50,7 @@ namespace UnityEngine
         // The editor's scene view: every component draws its gizmos.
         public static void DrawGizmos() => Components().ForEach(c => c.Send("OnDrawGizmos"));
 
-        static List<Component> Components() => Objects.SelectMany(o => o._components).ToList();
+        internal static List<Component> Components() => Objects.SelectMany(o => o._components).ToList();
 
         static void Load()
         {
