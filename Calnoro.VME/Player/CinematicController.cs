@@ -95,14 +95,14 @@ namespace Calnoro.VME.Player
             _sceneSkipped = false;
         }
 
-        public void SetSkipToScene(VmeScene vmeSceneName)
+        public void SetSkipToScene(VmeScene vmeScene)
         {
-            _skipToVmeScene = vmeSceneName;
+            _skipToVmeScene = vmeScene;
         }
 
-        public void ChangeScene(VmeScene vmeSceneName)
+        public void ChangeScene(VmeScene vmeScene)
         {
-            SceneManager.LoadScene(vmeSceneName.SceneFilename);
+            SceneManager.LoadScene(vmeScene.SceneFilename);
         }
     }
 }

@@ -111,9 +111,7 @@ namespace Calnoro.VME.Player
 
         public void OnCameraActivated(ICinemachineCamera nextCamera, ICinemachineCamera previousCamera)
         {
-            var isNextCameraNull = nextCamera == null;
-
-            if (!isNextCameraNull && nextCamera.Equals(_povCamera))
+            if (nextCamera != null && nextCamera.Equals(_povCamera))
             {
                 InteractionsEnabled = true;
                 _inputController.EnableInput();

@@ -139,9 +139,7 @@ namespace Calnoro.VME.Player
 
         public void OnCameraActivated(ICinemachineCamera nextCamera, ICinemachineCamera previousCamera)
         {
-            var isNextCameraNull = nextCamera == null;
-
-            if (!isNextCameraNull && nextCamera.Equals(_zoomCamera))
+            if (nextCamera != null && nextCamera.Equals(_zoomCamera))
             {
                 InteractionsEnabled = true;
                 _inputController.EnableInput();
