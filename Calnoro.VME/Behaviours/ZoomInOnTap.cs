@@ -76,7 +76,7 @@ namespace Calnoro.VME.Behaviours
         /// </summary>
         public void OnZoomPrevious() 
         {
-            if (!hasPrevious) { return; };
+            if (!hasPrevious) { return; }
             onZoomOutEvent.Invoke();
             previousZoom.OnTap();
         }
@@ -86,7 +86,7 @@ namespace Calnoro.VME.Behaviours
         /// </summary>
         public void OnZoomNext() 
         {
-            if (!hasNext) { return; };
+            if (!hasNext) { return; }
             onZoomOutEvent.Invoke();
             nextZoom.OnTap();
         }

@@ -121,8 +121,7 @@ namespace Calnoro.VME.Player
         
         void MouseWheelScrolled(InputAction.CallbackContext ctx)
         {
-            var value = ((Vector2) ctx.ReadValueAsObject());
-            OnMouseWheel?.Invoke(value, (float) ctx.time);
+            OnMouseWheel?.Invoke((Vector2) ctx.ReadValueAsObject(), (float) ctx.time);
         }
 
         public Vector2 PrimaryPosition()

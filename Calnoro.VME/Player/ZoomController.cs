@@ -56,8 +56,8 @@ namespace Calnoro.VME.Player
             _inputController = GetComponent<ZoomInputController>();
 
             _followTarget = Instantiate(followTargetPrefab, new Vector3(0, 0, 0.5f), Quaternion.identity).transform;
-            _zoomCamera.Follow = _followTarget.transform;
-            _zoomCamera.LookAt = _followTarget.transform;
+            _zoomCamera.Follow = _followTarget;
+            _zoomCamera.LookAt = _followTarget;
         }
 
         void OnMouseWheel(Vector2 position, float time)
@@ -100,8 +100,8 @@ namespace Calnoro.VME.Player
         {
             _zoomObject = zoomObject;
 
-            _followTarget.transform.position = followTransform.position;
-            _followTarget.transform.rotation = followTransform.rotation;
+            _followTarget.position = followTransform.position;
+            _followTarget.rotation = followTransform.rotation;
 
             _zoomCamera.GetCinemachineComponent<CinemachineTransposer>().m_FollowOffset = new Vector3(0f, 0f, -zoomDistance);
 
