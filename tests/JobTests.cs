@@ -31,7 +31,7 @@ public class JobTests
     static Vector3 PositionOf(string name) => UnityEngine.Object.FindObjectsOfType<Transform>().Single(t => t.gameObject.name == name).position;
 
     [Fact]
-    public void J1IntroTapSkipsToTheSkipTimeThenToTheMuseumAndItsEndOpensTheMuseum()
+    public void IntroTapSkipsToTheSkipTimeThenToTheMuseumAndItsEndOpensTheMuseum()
     {
         var log = Play("tap 640 360", "tap 640 360", "wait 1.2", "tap 640 360");
         var statuses = Statuses(log);
@@ -48,7 +48,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2MuseumStartsWithThePlayerAtTheStartAndThePovCameraLive()
+    public void MuseumStartsWithThePlayerAtTheStartAndThePovCameraLive()
     {
         var log = Play(ToMuseum);
         Assert.Equal("Museum | player (0.00, 1.70, 4.00) | camera (0.00, 1.70, 4.00) angles (0.00, 180.00, 0.00) | live PovCamera(Clone) | video 0.00", Statuses(log)[1]);
@@ -58,7 +58,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3TapOnTheFloorPlacesTheMarkerAndWalksThereBobbingButNotThroughTheUiOrIntoTheSky()
+    public void TapOnTheFloorPlacesTheMarkerAndWalksThereBobbingButNotThroughTheUiOrIntoTheSky()
     {
         var statuses = Statuses(Play(ToMuseum, "tap 640 40", "tap 640 700", "tap 640 200", "wait 0.5", "wait 2"));
         Assert.Equal(Numbers(statuses[1]), Numbers(statuses[3]));
@@ -71,7 +71,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4DragTurnsTheViewWithThePitchWithin90Degrees()
+    public void DragTurnsTheViewWithThePitchWithin90Degrees()
     {
         var statuses = Statuses(Play(ToMuseum, "drag 320 0", "drag 0 1000", "drag 0 -3000"));
         Assert.Equal(new[] { 0f, 135f, 0f }, Numbers(statuses[2])[6..9]);
@@ -80,7 +80,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5TapOnAnExhibitZoomsInAndPlaysItsVideo()
+    public void TapOnAnExhibitZoomsInAndPlaysItsVideo()
     {
         var log = Play(ToMuseum, TapScreen, "wait 1", "tap 640 200", "press ZoomPrevious");
         Assert.Contains("Screen: zoom in, video on\nZoomIn listener: answered\nScreen: tapped\nBrain: ZoomCamera(Clone) live\nPOV camera disabled", log);
@@ -92,7 +92,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6WheelPinchAndDragMoveTheZoomedViewOnlyWhileZoomInputIsOn()
+    public void WheelPinchAndDragMoveTheZoomedViewOnlyWhileZoomInputIsOn()
     {
         var statuses = Statuses(Play(ToMuseum, TapScreen, "wheel 1", "pinch 100", "drag 100 0", "press ZoomOut", "wheel 1", "pinch 100", "drag 100 0"));
         Assert.Contains("camera (2.00, 1.50, -3.10)", statuses[3]);
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7PreviousAndNextMoveAlongTheChainAndTheLeftVideoKeepsItsTime()
+    public void PreviousAndNextMoveAlongTheChainAndTheLeftVideoKeepsItsTime()
     {
         var log = Play(ToMuseum, TapScreen, "wait 1", "press ZoomNext", "wait 1", "press ZoomPrevious");
         var statuses = Statuses(log);
@@ -114,7 +114,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8ZoomOutMakesThePovLiveAgainAndTheNextZoomInResumesTheVideo()
+    public void ZoomOutMakesThePovLiveAgainAndTheNextZoomInResumesTheVideo()
     {
         var log = Play(ToMuseum, TapScreen, "wait 1", "press ZoomOut", TapScreen);
         var statuses = Statuses(log);
@@ -124,7 +124,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9WalkingThroughTheTriggerAndTheSensorRangeFiresEachEventOnce()
+    public void WalkingThroughTheTriggerAndTheSensorRangeFiresEachEventOnce()
     {
         var log = Play(ToMuseum, "tap 640 200", "wait 3");
         foreach (var line in new[] { "Trigger: player entered", "Trigger: player left", "Sensor: in range", "Sensor: out of range" })
@@ -133,7 +133,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10GizmosDrawTheSensorCircleByRangeAndTheControllersAxes()
+    public void GizmosDrawTheSensorCircleByRangeAndTheControllersAxes()
     {
         var log = Play(ToMuseum, "gizmos", "tap 640 100", "wait 3", "gizmos");
         var arcs = log.Split('\n').Where(l => l.StartsWith("Shapes: arc")).ToArray();
